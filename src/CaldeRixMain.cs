@@ -18,6 +18,7 @@ namespace Tile_Editor
         TileManager tileManager = new TileManager();
         Tools tools = new Tools();
         PaintTool tool = PaintTool.None;// the palette starts with no tool checked
+        bool collisionMode;// the tools mark and clear blocked cells instead of painting tiles
 
         private void InitializeComponent()
         {
@@ -87,6 +88,8 @@ namespace Tile_Editor
 
         private void Tools_ToggleCollisionClicked(object sender, EventArgs e)
         {
+            collisionMode = !collisionMode;
+            MapPanel.Invalidate();
         }
 
         /// <summary>
@@ -100,7 +103,8 @@ namespace Tile_Editor
         }
 
         /// <summary>
-        /// Layer 1, then layers 2 and 3 at their alphas, then a line on every cell edge.
+        /// Layer 1, then layers 2 and 3 at their alphas, in collision mode a translucent overlay on
+        /// the blocked cells, then a line on every cell edge.
         /// </summary>
         private void MapPanel_Paint(object sender, PaintEventArgs e)
         {
@@ -111,6 +115,21 @@ namespace Tile_Editor
             DrawLayer(e.Graphics, tileManager.TileLayer1, 1.0f);
             DrawLayer(e.Graphics, tileManager.TileLayer2, tileManager.Layer2Alpha);
             DrawLayer(e.Graphics, tileManager.TileLayer3, tileManager.Layer3Alpha);
+
+            if (collisionMode)
+            {
+                Brush overlay = new SolidBrush(Color.FromArgb(128, Color.Red));
+                for (int x = 0; x < map.Width; x++)
+                {
+                    for (int y = 0; y < map.Height; y++)
+                    {
+                        if (tileManager.Blocked[x, y])
+                        {
+                            e.Graphics.FillRectangle(overlay, x * ts.Width, y * ts.Height, ts.Width, ts.Height);
+                        }
+                    }
+                }
+            }
 
             for (int x = 0; x <= map.Width; x++)
             {
@@ -170,9 +189,10 @@ namespace Tile_Editor
 
         /// <summary>
         /// Sets the cell under the mouse on the layer that SelectedLayer1 names: the left button
-        /// places the primary tile, the right the secondary, and Erase empties the cell. Nothing
-        /// changes with no tool, another button, a point off the map's cells, or, for Pencil and
-        /// Brush, no tileset yet.
+        /// places the primary tile, the right the secondary, and Erase empties the cell. In
+        /// collision mode Pencil and Brush mark the cell blocked and Erase clears it. Nothing
+        /// changes with no tool, another button, a point off the map's cells, or, where Pencil and
+        /// Brush would place a tile, no tileset yet.
         /// </summary>
         private void PaintCell(MouseEventArgs e)
         {
@@ -186,7 +206,11 @@ namespace Tile_Editor
             }
 
             MapTile[,] layer = tileManager.Layer(tileManager.SelectedLayer1);
-            if (tool == PaintTool.Erase)
+            if (collisionMode)
+            {
+                tileManager.Blocked[cell.X, cell.Y] = tool != PaintTool.Erase;
+            }
+            else if (tool == PaintTool.Erase)
             {
                 layer[cell.X, cell.Y] = null;
             }

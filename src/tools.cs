@@ -691,8 +691,8 @@ namespace Tile_Editor
         }
 
         /// <summary>
-        /// Layer radios and add buttons are wired here rather than in InitializeComponent.
-        /// Add1stLayerButton and button3 get no handler.
+        /// Layer radios, add buttons and the Properties grid are wired here rather than in
+        /// InitializeComponent. Add1stLayerButton and button3 get no handler.
         /// </summary>
         public Tools()
         {
@@ -704,6 +704,8 @@ namespace Tile_Editor
             
             Add2ndLayerButton.Click += new EventHandler(AddRemoveLayer_Click);
             Add3rdLayerButton.Click += new EventHandler(AddRemoveLayer_Click);
+
+            TileMapProperties.PropertyValueChanged += new PropertyValueChangedEventHandler(TileMapProperties_PropertyValueChanged);
         }
 
         private void Tools_Load(object sender, EventArgs e)
@@ -824,6 +826,22 @@ namespace Tile_Editor
             }
             CurrentSelPanel.Invalidate();
             SecSelPanel.Invalidate();
+        }
+
+        /// <summary>
+        /// A new TileSize or MapSize in the Properties tab repaints the tileset tab, both selection
+        /// panels and the map.
+        /// </summary>
+        private void TileMapProperties_PropertyValueChanged(object sender, PropertyValueChangedEventArgs e)
+        {
+            invalidateTiles();
+            CurrentSelPanel.Invalidate();
+            SecSelPanel.Invalidate();
+
+            if (InvalidateTileMap != null)
+            {
+                InvalidateTileMap(this, EventArgs.Empty);
+            }
         }
 
         private void ToolCollisionToggle_Click(object sender, EventArgs e)

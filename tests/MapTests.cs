@@ -145,5 +145,29 @@ namespace Tile_Editor.Tests
                 Assert.Null(Ui.Manager(emptyPalette).TileLayer1[0, 0]);
             }
         }
+
+        [Fact]
+        public void CollisionModeMarksAndClearsBlockedCellsUntilToggledBack()
+        {
+            ToolStripItem toggle = Ui.Find<ToolStrip>(palette, "ToolsStrip").Items["ToolCollisionToggle"];
+            Color background = Ui.PixelOf(map, 15, 15);
+            toggle.PerformClick();
+            Pick("BrushButton");
+            Mouse("OnMouseDown", MouseButtons.Left, 10, 10);
+            Mouse("OnMouseMove", MouseButtons.Left, 40, 10);
+            Pick("EraseButton");
+            Mouse("OnMouseDown", MouseButtons.Left, 40, 10);
+            Assert.True(manager.Blocked[0, 0]);
+            Assert.False(manager.Blocked[1, 0]);
+            Assert.Null(manager.TileLayer1[0, 0]);
+            Assert.NotEqual(background.ToArgb(), Ui.PixelOf(map, 15, 15).ToArgb());
+
+            toggle.PerformClick();
+            Assert.Equal(background.ToArgb(), Ui.PixelOf(map, 15, 15).ToArgb());
+            Pick("PencilButton");
+            Mouse("OnMouseDown", MouseButtons.Left, 40, 10);
+            Assert.NotNull(manager.TileLayer1[1, 0]);
+            Assert.False(manager.Blocked[1, 0]);
+        }
     }
 }

@@ -93,6 +93,41 @@ namespace Tile_Editor.Tests
             Application.DoEvents();
         }
 
+        /// <summary>
+        /// Types a value into a row of the palette's Properties tab and commits it as the grid's
+        /// own editor does (Mono's GridEntry.SetValue); false where the value is refused.
+        /// </summary>
+        public static bool EditProperty(Tools palette, string label, string text)
+        {
+            Find<TabControl>(palette, "ToolTabs").SelectedIndex = 2;
+            GridItem item = Find<PropertyGrid>(palette, "TileMapProperties").SelectedGridItem;
+            while (item.Parent != null)
+            {
+                item = item.Parent;
+            }
+            item = Row(item, label);
+            object[] args = { text, null };
+            return (bool)item.GetType().GetMethod("SetValue", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(item, args);
+        }
+
+        static GridItem Row(GridItem item, string label)
+        {
+            if (item.Label == label)
+            {
+                return item;
+            }
+            foreach (GridItem child in item.GridItems)
+            {
+                GridItem found = Row(child, label);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public static Color PixelOf(Control control, int x, int y)
         {
             using (Bitmap shot = new Bitmap(control.Width, control.Height))
