@@ -37,6 +37,15 @@ namespace Tile_Editor.Tests
             Ui.Find<RadioButton>(palette, tool).PerformClick();
         }
 
+        void SelectNewLayerTwo()
+        {
+            TabControl tabs = Ui.Find<TabControl>(palette, "ToolTabs");
+            tabs.SelectedIndex = 1;
+            Ui.Find<Button>(palette, "Add2ndLayerButton").PerformClick();
+            Ui.Find<RadioButton>(palette, "Layer2Radio").PerformClick();
+            tabs.SelectedIndex = 0;
+        }
+
         void Mouse(string method, MouseButtons button, int x, int y)
         {
             Ui.Raise(map, method, new MouseEventArgs(button, 1, x, y, 0));
@@ -90,12 +99,8 @@ namespace Tile_Editor.Tests
         [Fact]
         public void PaintingLandsOnTheLayerPickedWithTheSelectedRadios()
         {
-            TabControl tabs = Ui.Find<TabControl>(palette, "ToolTabs");
-            tabs.SelectedIndex = 1;
-            Ui.Find<Button>(palette, "Add2ndLayerButton").PerformClick();
-            Ui.Find<RadioButton>(palette, "Layer2Radio").PerformClick();
-            tabs.SelectedIndex = 0;
             Pick("PencilButton");
+            SelectNewLayerTwo();
             Mouse("OnMouseDown", MouseButtons.Left, 10, 10);
             Assert.NotNull(manager.TileLayer2[0, 0]);
             Assert.Null(manager.TileLayer1[0, 0]);
@@ -104,12 +109,9 @@ namespace Tile_Editor.Tests
         [Fact]
         public void TheLayerTwoSliderChangesHowThatLayerShows()
         {
-            TabControl tabs = Ui.Find<TabControl>(palette, "ToolTabs");
             Pick("PencilButton");
             Mouse("OnMouseDown", MouseButtons.Right, 10, 10);
-            tabs.SelectedIndex = 1;
-            Ui.Find<Button>(palette, "Add2ndLayerButton").PerformClick();
-            Ui.Find<RadioButton>(palette, "Layer2Radio").PerformClick();
+            SelectNewLayerTwo();
             Mouse("OnMouseDown", MouseButtons.Left, 10, 10);
             Assert.Equal(Color.Lime.ToArgb(), Ui.PixelOf(map, 15, 15).ToArgb());
 

@@ -18,20 +18,11 @@ namespace Tile_Editor.Tests
                 {
                     item = item.Parent;
                 }
-                Assert.Equal(new[] { "MapSize", "TileSize" }, RowLabels(item));
+                GridItemCollection rows = item.GridItems[0].GridItems;
+                Assert.Equal(2, rows.Count);
+                Assert.NotNull(rows["MapSize"]);
+                Assert.NotNull(rows["TileSize"]);
             }
-        }
-
-        static string[] RowLabels(GridItem root)
-        {
-            GridItem category = root.GridItems[0];
-            string[] labels = new string[category.GridItems.Count];
-            for (int i = 0; i < labels.Length; i++)
-            {
-                labels[i] = category.GridItems[i].Label;
-            }
-            Array.Sort(labels);
-            return labels;
         }
 
         [Fact]
