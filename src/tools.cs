@@ -759,6 +759,7 @@ namespace Tile_Editor
                 Layer3TransLabel.Enabled = true;
                 Layer3TransSlider.Enabled = true;
                 Layer3VisibleButton.Enabled = true;
+                AddLayer3Label.Enabled = Add3rdLayerButton.Enabled = true;
                 Add3rdLayerButton.Image = global::Tile_Editor.Properties.Resources.minus;
                 AddLayer3Label.Text = "Delete Layer";
             }
@@ -800,14 +801,24 @@ namespace Tile_Editor
         
         /// <summary>
         /// TileList, TileNames and the new tab are appended together to keep their indexes aligned.
-        /// Repaints run even when the dialog is cancelled.
+        /// Repaints run even when the dialog is cancelled. A file that is not an image adds nothing.
         /// </summary>
         private void ToolImport_Click(object sender, EventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
             if (DialogResult.OK == dialog.ShowDialog())
             {
-                tileManager.TileList.Add(new Bitmap(dialog.FileName));
+                Bitmap tileset;
+                try
+                {
+                    tileset = new Bitmap(dialog.FileName);
+                }
+                catch (ArgumentException)
+                {
+                    MessageBox.Show(dialog.SafeFileName + " is not an image that can be opened.", "Import tile set");
+                    return;
+                }
+                tileManager.TileList.Add(tileset);
                 tileManager.TileNames.Add(dialog.SafeFileName);
                 TileTabs.TabPages.Add(dialog.SafeFileName);
                 GraphicsPanel gp = new GraphicsPanel();
@@ -1087,6 +1098,7 @@ namespace Tile_Editor
             {
                 e.Graphics.DrawLine(p, imgLoc.Left + aScrollPt.X, offsety + aScrollPt.Y, imgLoc.Right + aScrollPt.X, offsety + aScrollPt.Y);
             }
+            p.Dispose();
         }
 
         private void Tab_Invalidate(object sender, InvalidateEventArgs e)

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -47,6 +48,22 @@ namespace Tile_Editor.Tests
                 Control tileset = tabs.TabPages[0].Controls[0];
                 Assert.Equal(Color.Lime.ToArgb(), Ui.PixelOf(tileset, 40, 10).ToArgb());
                 Assert.Equal(Color.Black.ToArgb(), Ui.PixelOf(tileset, 32, 10).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void ImportOfAFileThatIsNoImageAddsNoTab()
+        {
+            using (CaldeRixMain main = Ui.Start())
+            {
+                Tools palette = Ui.Palette(main);
+                string path = Path.Combine(Path.GetTempPath(), "notes.txt");
+                File.WriteAllText(path, "not an image");
+                Assert.Equal("Import tile set", Ui.Import(palette, path));
+
+                Assert.Empty(Ui.Find<TabControl>(palette, "TileTabs").TabPages);
+                Assert.Empty(Ui.Manager(palette).TileList);
+                Assert.Empty(Ui.Manager(palette).TileNames);
             }
         }
 

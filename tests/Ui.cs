@@ -72,25 +72,47 @@ namespace Tile_Editor.Tests
             return path;
         }
 
-        /// <summary>
-        /// Clicks the palette's Import button and, once the file dialog is up, types the tileset's
-        /// path into its file name box and clicks Open.
-        /// </summary>
         public static void ImportTileset(Tools palette)
         {
-            string path = Tileset();
+            Import(palette, Tileset());
+        }
+
+        /// <summary>
+        /// Clicks the palette's Import button and, once the file dialog is up, types the path into
+        /// its file name box and clicks Open. A message box that follows is closed, and its text
+        /// returned.
+        /// </summary>
+        public static string Import(Tools palette, string path)
+        {
+            string message = null;
             Timer timer = new Timer();
             timer.Interval = 200;
             timer.Tick += delegate
             {
-                timer.Stop();
                 Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
-                dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = path;
-                dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                Button open = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+                if (open != null)
+                {
+                    dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = path;
+                    open.PerformClick();
+                }
+                else if (dialog is Tools == false && dialog is CaldeRixMain == false)
+                {
+                    message = dialog.Text;
+                    dialog.Close();
+                }
             };
             timer.Start();
-            Find<ToolStrip>(palette, "ToolsStrip").Items["ToolImport"].PerformClick();
+            try
+            {
+                Find<ToolStrip>(palette, "ToolsStrip").Items["ToolImport"].PerformClick();
+            }
+            finally
+            {
+                timer.Stop();
+            }
             Application.DoEvents();
+            return message;
         }
 
         /// <summary>
