@@ -129,6 +129,7 @@ namespace Tile_Editor
                         }
                     }
                 }
+                overlay.Dispose();
             }
 
             for (int x = 0; x <= map.Width; x++)
@@ -169,6 +170,7 @@ namespace Tile_Editor
                     }
                 }
             }
+            attributes.Dispose();
         }
 
         private void MapPanel_MouseDown(object sender, MouseEventArgs e)
