@@ -190,7 +190,7 @@ namespace Tile_Editor
         }
 
         /// <summary>
-        /// Sets the cell under the mouse on the layer that SelectedLayer1 names: the left button
+        /// Sets the cell under the mouse on the layer that SelectedLayer names: the left button
         /// places the primary tile, the right the secondary, and Erase empties the cell. In
         /// collision mode Pencil and Brush mark the cell blocked and Erase clears it. Nothing
         /// changes with no tool, another button, a point off the map's cells, or, where Pencil and
@@ -207,7 +207,7 @@ namespace Tile_Editor
                 return;
             }
 
-            MapTile[,] layer = tileManager.Layer(tileManager.SelectedLayer1);
+            MapTile[,] layer = tileManager.Layer(tileManager.SelectedLayer);
             if (collisionMode)
             {
                 tileManager.Blocked[cell.X, cell.Y] = tool != PaintTool.Erase;

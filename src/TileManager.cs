@@ -39,7 +39,7 @@ namespace Tile_Editor
         public MapTile[,] TileLayer3;
         public bool[,] Blocked;
 
-        public int SelectedLayer1 = 1;// 1-based number of the layer painting goes to
+        public int SelectedLayer = 1;// 1-based number of the layer painting goes to
         public float Layer2Alpha = 1.0f;
         public float Layer3Alpha = 1.0f;
 
@@ -106,7 +106,7 @@ namespace Tile_Editor
         }
 
         /// <summary>
-        /// Layer 1, 2 or 3 by its 1-based number, as SelectedLayer1 names it.
+        /// Layer 1, 2 or 3 by its 1-based number, as SelectedLayer names it.
         /// </summary>
         public MapTile[,] Layer(int number)
         {

@@ -912,49 +912,49 @@ namespace Tile_Editor
             // InvalidateTileMap, and a re-entered check of layer 1 sets the same state this call
             // sets.
             Image other = Tile_Editor.Properties.Resources.checkboxunchecked;
-            // max ends as the 1-based number of the checked radio. For layer 1: 0+2, then 3-2 = 1.
+            // layer ends as the 1-based number of the checked radio. For layer 1: 0+2, then 3-2 = 1.
             // For layer 2: 1, then 3-1 = 2. For layer 3: 1+2 = 3.
-            int max = 0;
+            int layer = 0;
             if (but.Checked)
             {
                 if (Layer1Radio != but)
                 {
                     Layer1Radio.Checked = false;
                     Layer1Radio.Image = other;
-                    ++max;
+                    ++layer;
                 }
                 if (Layer2Radio != but)
                 {
                     Layer2Radio.Checked = false;
                     Layer2Radio.Image = other;
-                    max += 2;
+                    layer += 2;
                 }
                 if (Layer3Radio != but)
                 {
                     Layer3Radio.Checked = false;
                     Layer3Radio.Image = other;
-                    max = 3 - max;
+                    layer = 3 - layer;
                 }
 
-                // A radio whose layer does not exist falls back to layer 1, so SelectedLayer1 only
+                // A radio whose layer does not exist falls back to layer 1, so SelectedLayer only
                 // ever names an allocated layer.
-                if (max == 2 && tileManager.TileLayer2 == null)
+                if (layer == 2 && tileManager.TileLayer2 == null)
                 {
                     Layer2Radio.Checked = false;
                     Layer1Radio.Checked = true;
-                    max = 1;
+                    layer = 1;
                     but = Layer1Radio;
                 }
-                if (max == 3 && tileManager.TileLayer3 == null)
+                if (layer == 3 && tileManager.TileLayer3 == null)
                 {
                     Layer3Radio.Checked = false;
                     Layer1Radio.Checked = true;
-                    max = 1;
+                    layer = 1;
                     but = Layer1Radio;
                 }
 
                 but.Image = Tile_Editor.Properties.Resources.checkboxchecked;
-                tileManager.SelectedLayer1 = max;
+                tileManager.SelectedLayer = layer;
             }
 
             if (InvalidateTileMap != null)
@@ -972,7 +972,7 @@ namespace Tile_Editor
             Layer3Radio.Checked = false;
             Layer3Radio.Image = Tile_Editor.Properties.Resources.checkboxunchecked;
 
-            tileManager.SelectedLayer1 = 1;
+            tileManager.SelectedLayer = 1;
         }
 
         /// <summary>

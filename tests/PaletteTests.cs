@@ -110,13 +110,13 @@ namespace Tile_Editor.Tests
                 Assert.True(Ui.Find<Button>(palette, "Add3rdLayerButton").Enabled);
 
                 radio2.PerformClick();
-                Assert.Equal(2, manager.SelectedLayer1);
+                Assert.Equal(2, manager.SelectedLayer);
                 add2.PerformClick();
                 Assert.Null(manager.TileLayer2);
                 Assert.Equal("Add Layer", Ui.Find<Label>(palette, "AddLayer2Label").Text);
                 Assert.False(radio2.Enabled);
                 Assert.False(Ui.Find<Button>(palette, "Add3rdLayerButton").Enabled);
-                Assert.Equal(1, manager.SelectedLayer1);
+                Assert.Equal(1, manager.SelectedLayer);
                 Assert.True(Ui.Find<RadioButton>(palette, "Layer1Radio").Checked);
             }
         }
@@ -134,12 +134,12 @@ namespace Tile_Editor.Tests
                 add3.PerformClick();
                 MapTile[,] layer3 = manager.TileLayer3;
                 Ui.Find<RadioButton>(palette, "Layer3Radio").PerformClick();
-                Assert.Equal(3, manager.SelectedLayer1);
+                Assert.Equal(3, manager.SelectedLayer);
 
                 add2.PerformClick();
                 Assert.Null(manager.TileLayer2);
                 Assert.True(add3.Enabled);
-                Assert.Equal(1, manager.SelectedLayer1);
+                Assert.Equal(1, manager.SelectedLayer);
                 add2.PerformClick();
                 Assert.NotNull(manager.TileLayer2);
                 Assert.Same(layer3, manager.TileLayer3);
@@ -153,7 +153,7 @@ namespace Tile_Editor.Tests
             {
                 Tools palette = LayersTab(main);
                 Ui.Find<RadioButton>(palette, "Layer3Radio").Checked = true;
-                Assert.Equal(1, Ui.Manager(palette).SelectedLayer1);
+                Assert.Equal(1, Ui.Manager(palette).SelectedLayer);
                 Assert.True(Ui.Find<RadioButton>(palette, "Layer1Radio").Checked);
                 Assert.False(Ui.Find<RadioButton>(palette, "Layer3Radio").Checked);
             }
