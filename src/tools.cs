@@ -37,7 +37,7 @@ namespace Tile_Editor
         private System.Windows.Forms.GroupBox FirstLayerGroup;
         private System.Windows.Forms.Label Layer1TransLabel;
         private System.Windows.Forms.Button Layer1VisibleButton;
-        private System.Windows.Forms.TrackBar trackBar1;
+        private System.Windows.Forms.TrackBar Layer1TransSlider;
         private System.Windows.Forms.Label Layer3TransLabel;
         private System.Windows.Forms.Button Layer3VisibleButton;
         private System.Windows.Forms.TrackBar Layer3TransSlider;
@@ -49,7 +49,7 @@ namespace Tile_Editor
         private System.Windows.Forms.RadioButton Layer2Radio;
         private System.Windows.Forms.Label Layer2LabelSel;
         private System.Windows.Forms.RadioButton Layer1Radio;
-        private System.Windows.Forms.Label Layer3SelLabel;
+        private System.Windows.Forms.Label Layer1LabelSel;
         private System.Windows.Forms.Button Add3rdLayerButton;
         private System.Windows.Forms.Label AddLayer3Label;
         private System.Windows.Forms.Button Add2ndLayerButton;
@@ -118,11 +118,11 @@ namespace Tile_Editor
             this.button3 = new System.Windows.Forms.Button();
             this.Layer1Radio = new System.Windows.Forms.RadioButton();
             this.AddLayer1Label = new System.Windows.Forms.Label();
-            this.Layer3SelLabel = new System.Windows.Forms.Label();
+            this.Layer1LabelSel = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.Layer1TransLabel = new System.Windows.Forms.Label();
             this.Layer1VisibleButton = new System.Windows.Forms.Button();
-            this.trackBar1 = new System.Windows.Forms.TrackBar();
+            this.Layer1TransSlider = new System.Windows.Forms.TrackBar();
             this.PropertiesTab = new System.Windows.Forms.TabPage();
             this.TileMapProperties = new System.Windows.Forms.PropertyGrid();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -140,7 +140,7 @@ namespace Tile_Editor
             this.SecondLayerGroup.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.Layer2TransSlider)).BeginInit();
             this.FirstLayerGroup.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Layer1TransSlider)).BeginInit();
             this.PropertiesTab.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -514,11 +514,11 @@ namespace Tile_Editor
             this.FirstLayerGroup.Controls.Add(this.button3);
             this.FirstLayerGroup.Controls.Add(this.Layer1Radio);
             this.FirstLayerGroup.Controls.Add(this.AddLayer1Label);
-            this.FirstLayerGroup.Controls.Add(this.Layer3SelLabel);
+            this.FirstLayerGroup.Controls.Add(this.Layer1LabelSel);
             this.FirstLayerGroup.Controls.Add(this.label3);
             this.FirstLayerGroup.Controls.Add(this.Layer1TransLabel);
             this.FirstLayerGroup.Controls.Add(this.Layer1VisibleButton);
-            this.FirstLayerGroup.Controls.Add(this.trackBar1);
+            this.FirstLayerGroup.Controls.Add(this.Layer1TransSlider);
             this.FirstLayerGroup.Location = new System.Drawing.Point(9, 7);
             this.FirstLayerGroup.Name = "FirstLayerGroup";
             this.FirstLayerGroup.Size = new System.Drawing.Size(435, 100);
@@ -567,14 +567,14 @@ namespace Tile_Editor
             this.AddLayer1Label.TabIndex = 12;
             this.AddLayer1Label.Text = "Delete Layer";
             // 
-            // Layer3SelLabel
+            // Layer1LabelSel
             // 
-            this.Layer3SelLabel.AutoSize = true;
-            this.Layer3SelLabel.Location = new System.Drawing.Point(357, 36);
-            this.Layer3SelLabel.Name = "Layer3SelLabel";
-            this.Layer3SelLabel.Size = new System.Drawing.Size(63, 17);
-            this.Layer3SelLabel.TabIndex = 12;
-            this.Layer3SelLabel.Text = "Selected";
+            this.Layer1LabelSel.AutoSize = true;
+            this.Layer1LabelSel.Location = new System.Drawing.Point(357, 36);
+            this.Layer1LabelSel.Name = "Layer1LabelSel";
+            this.Layer1LabelSel.Size = new System.Drawing.Size(63, 17);
+            this.Layer1LabelSel.TabIndex = 12;
+            this.Layer1LabelSel.Text = "Selected";
             // 
             // label3
             // 
@@ -605,17 +605,17 @@ namespace Tile_Editor
             this.Layer1VisibleButton.TabIndex = 1;
             this.Layer1VisibleButton.UseVisualStyleBackColor = true;
             // 
-            // trackBar1
+            // Layer1TransSlider
             // 
-            this.trackBar1.AutoSize = false;
-            this.trackBar1.BackColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.trackBar1.Enabled = false;
-            this.trackBar1.Location = new System.Drawing.Point(93, 56);
-            this.trackBar1.Maximum = 20;
-            this.trackBar1.Name = "trackBar1";
-            this.trackBar1.Size = new System.Drawing.Size(130, 38);
-            this.trackBar1.TabIndex = 0;
-            this.trackBar1.Value = 10;
+            this.Layer1TransSlider.AutoSize = false;
+            this.Layer1TransSlider.BackColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.Layer1TransSlider.Enabled = false;
+            this.Layer1TransSlider.Location = new System.Drawing.Point(93, 56);
+            this.Layer1TransSlider.Maximum = 20;
+            this.Layer1TransSlider.Name = "Layer1TransSlider";
+            this.Layer1TransSlider.Size = new System.Drawing.Size(130, 38);
+            this.Layer1TransSlider.TabIndex = 0;
+            this.Layer1TransSlider.Value = 10;
             // 
             // PropertiesTab
             // 
@@ -684,7 +684,7 @@ namespace Tile_Editor
             ((System.ComponentModel.ISupportInitialize)(this.Layer2TransSlider)).EndInit();
             this.FirstLayerGroup.ResumeLayout(false);
             this.FirstLayerGroup.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.Layer1TransSlider)).EndInit();
             this.PropertiesTab.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
