@@ -221,7 +221,7 @@ namespace Tile_Editor
             this.SecSelPanel.Name = "SecSelPanel";
             this.SecSelPanel.Size = new System.Drawing.Size(177, 100);
             this.SecSelPanel.TabIndex = 0;
-            this.SecSelPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.CurrentSelPanel_Paint);
+            this.SecSelPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.SelectionPanel_Paint);
             // 
             // CurrentSelGroup
             // 
@@ -239,7 +239,7 @@ namespace Tile_Editor
             this.CurrentSelPanel.Name = "CurrentSelPanel";
             this.CurrentSelPanel.Size = new System.Drawing.Size(177, 100);
             this.CurrentSelPanel.TabIndex = 0;
-            this.CurrentSelPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.CurrentSelPanel_Paint);
+            this.CurrentSelPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.SelectionPanel_Paint);
             // 
             // TextureGroup
             // 
@@ -1143,7 +1143,7 @@ namespace Tile_Editor
         /// the panel's top-left: tile (2,1) with 32x32 tiles reads source rect (64,32,32,32).
         /// Nothing is drawn until a tileset exists. The tileset indexes must be valid in TileList.
         /// </summary>
-        private void CurrentSelPanel_Paint(object sender, PaintEventArgs e)
+        private void SelectionPanel_Paint(object sender, PaintEventArgs e)
         {
             GraphicsPanel aPanel = (GraphicsPanel)sender;
             if (tileManager.TileList.Count > 0)
