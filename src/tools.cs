@@ -983,7 +983,6 @@ namespace Tile_Editor
         private void AddRemoveLayer_Click(object sender, EventArgs e)
         {
             Button aButton = (Button)sender;
-            CaldeRixMain j = (CaldeRixMain)Owner;
 
             // Any sender other than Add2ndLayerButton is treated as layer 3. Only the two buttons
             // wired in the constructor reach here.
@@ -1080,14 +1079,12 @@ namespace Tile_Editor
         /// </summary>
         private void Tab_Painting(object sender, PaintEventArgs e)
         {
-            Point aScrollPt;
-            aScrollPt = (Point)TileTabs.SelectedTab.AutoScrollOffset; //scroll offset point
+            Point aScrollPt = TileTabs.SelectedTab.AutoScrollOffset; //scroll offset point
             Bitmap aBitmap = tileManager.TileList[TileTabs.SelectedIndex];  // current tile bitmap
 
             Pen p = new Pen(Color.Black, 1.0f);//border of image and each tile
-            Rectangle imgLoc = new Rectangle(new Point(aScrollPt.X, aScrollPt.Y), aBitmap.Size);// offset of image to paint tiles
+            Rectangle imgLoc = new Rectangle(aScrollPt, aBitmap.Size);// offset of image to paint tiles
 
-            Point oVis = new Point(TileTabs.SelectedTab.ClientRectangle.Left,TileTabs.SelectedTab.ClientRectangle.Top);// offset of visible area 
             e.Graphics.DrawImage(aBitmap, imgLoc);
 
             for (int offsetx = 0; offsetx <= aBitmap.Width; offsetx += tileManager.TileSize.Width)
@@ -1114,13 +1111,7 @@ namespace Tile_Editor
         /// </summary>
         private void Tab_TileSelection(object sender, MouseEventArgs e)
         {
-            Bitmap aBitmap = tileManager.TileList[TileTabs.SelectedIndex];  // current tile bitmap
-
-            Rectangle imageRect = new System.Drawing.Rectangle(new Point(0, 0), aBitmap.Size);
-             
-            Point aScroll = new Point(0, 0);
-            aScroll.X += this.AutoScrollPosition.X;
-            aScroll.Y += this.AutoScrollPosition.Y;
+            Point aScroll = this.AutoScrollPosition;
             Point aCurTile = new Point();
             aCurTile.X = (e.Location.X + aScroll.X) / tileManager.TileSize.Width;
             aCurTile.Y = (e.Location.Y + aScroll.Y) / tileManager.TileSize.Height;
@@ -1176,7 +1167,7 @@ namespace Tile_Editor
         /// </summary>
         private void Layer2TransSlider_Scroll(object sender, EventArgs e)
         {
-            tileManager.Layer2Alpha = (float)Layer2TransSlider.Value * 0.05f;
+            tileManager.Layer2Alpha = Layer2TransSlider.Value * 0.05f;
 
             if (InvalidateTileMap != null)
             {
@@ -1186,7 +1177,7 @@ namespace Tile_Editor
 
         private void Layer3TransSlider_Scroll(object sender, EventArgs e)
         {
-            tileManager.Layer3Alpha = (float)Layer3TransSlider.Value * 0.05f;
+            tileManager.Layer3Alpha = Layer3TransSlider.Value * 0.05f;
 
             if (InvalidateTileMap != null)
             {
