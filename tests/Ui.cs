@@ -79,12 +79,12 @@ namespace Tile_Editor.Tests
 
         /// <summary>
         /// Clicks the palette's Import button and, once the file dialog is up, types the path into
-        /// its file name box and clicks Open. A message box that follows is closed, and its text
+        /// its file name box and clicks Open. A message box that follows is closed, and its title
         /// returned.
         /// </summary>
         public static string Import(Tools palette, string path)
         {
-            string message = null;
+            string title = null;
             Timer timer = new Timer();
             timer.Interval = 200;
             timer.Tick += delegate
@@ -96,9 +96,9 @@ namespace Tile_Editor.Tests
                     dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = path;
                     open.PerformClick();
                 }
-                else if (dialog is Tools == false && dialog is CaldeRixMain == false)
+                else if (!(dialog is Tools) && !(dialog is CaldeRixMain))
                 {
-                    message = dialog.Text;
+                    title = dialog.Text;
                     dialog.Close();
                 }
             };
@@ -112,7 +112,7 @@ namespace Tile_Editor.Tests
                 timer.Stop();
             }
             Application.DoEvents();
-            return message;
+            return title;
         }
 
         /// <summary>
